@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class batchingUtl : MonoBehaviour 
+{
+
+
+    void OnEnable()
+    {
+        StaticBatchingUtility.Combine(gameObject);
+    }
+	
+	
+}
