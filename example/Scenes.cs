@@ -9,7 +9,7 @@ public static class Scenes
 {
     public const int Levels = 3;
     public static readonly Vector2 GasPedal = new Vector2(300, 0);
-    public static readonly string[] Cars = { "bmw", "coupe" };
+    static readonly string[] Cars = { "bmw", "coupe" };
 
     public static void Register()
     {
@@ -24,7 +24,7 @@ public static class Scenes
             { SKU = "coin_" + coins, Price = coins / 5000f, PriceCurrencyCode = "USD", Description = coins + " DP" });
     }
 
-    public static GameObject Make(string name, GameObject parent = null, bool active = true, string tag = "Untagged")
+    static GameObject Make(string name, GameObject parent = null, bool active = true, string tag = "Untagged")
     {
         var go = new GameObject(name) { tag = tag };
         if (parent != null) go.transform.parent = parent.transform;
@@ -209,8 +209,8 @@ public static class Scenes
         manager.createPoint = Make("createPoint");
         manager.createPoint.transform.localPosition = new Vector3(0, 0.5f, -20);
         Box("ground", null, "Untagged", Vector3.zero, new Vector3(400, 0.2f, 400)).gameObject.layer = LayerMask.layers["ground"];
-        Make("static", null).AddComponent<batchingUtl>();
-        Make("arrow", null).AddComponent<arrowEffect>();
+        Make("static").AddComponent<batchingUtl>();
+        Make("arrow").AddComponent<arrowEffect>();
 
         camKit kit = Make("CAMKIT").AddComponent<camKit>();
         kit.outCam = Make("outCam", kit.gameObject);
