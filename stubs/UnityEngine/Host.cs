@@ -66,7 +66,6 @@ namespace UnityEngine
 
             float scaled = realDelta * Time.timeScale;
             fixedTime += scaled;
-            Time.deltaTime = Time.fixedDeltaTime;
             while (fixedTime >= Time.fixedDeltaTime && Time.timeScale > 0)
             {
                 fixedTime -= Time.fixedDeltaTime;
