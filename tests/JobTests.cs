@@ -221,12 +221,7 @@ public class JobTests : Play
     [Fact]
     public void J9_FinishScreenAwardsStarsAndCoinsAndItsButtonsLoadScenes()
     {
-        MyPrefab.setCategorieIndex(0);
-        Load("pist_01");
-        Hud.raceTime.text = "30:00";
-        Hud.driftLB.text = "1600";
-        Hud.FinishGame();
-        finish end = Find<finish>("finish");
+        finish end = Finish("30:00", 1600, 0);
         Assert.Equal(("65:00", "1500", "5"), (end.target_time.text, end.target_dp.text, end.target_crash.text));
         Assert.Equal(new[] { "ok", "ok", "ok" }, new[] { end.time_sprite.spriteName, end.dp_sprite.spriteName, end.crh_sprite.spriteName });
         Assert.False(end.ParentPanel.activeSelf);

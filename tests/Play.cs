@@ -59,5 +59,18 @@ public abstract class Play
         return written.ToString();
     }
 
+    // A race of the first category ended with these results, as Car_Play ends it.
+    protected static finish Finish(string time, int dp, int crashes)
+    {
+        MyPrefab.setCategorieIndex(0);
+        Load("pist_01");
+        carView hud = Hud;
+        hud.raceTime.text = time;
+        hud.driftLB.text = dp.ToString();
+        hud.crashCount.text = crashes.ToString();
+        hud.FinishGame();
+        return Find<finish>("finish");
+    }
+
     protected static void Touch(float x, float y) { Input.touches.Add(new Touch { position = new Vector2(x, y) }); }
 }

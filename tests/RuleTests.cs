@@ -48,18 +48,6 @@ public class RuleTests : Play
         Assert.Equal(40, MyPrefab.getDriftValue());
     }
 
-    static finish Finish(string time, int dp, int crashes)
-    {
-        MyPrefab.setCategorieIndex(0);
-        Load("pist_01");
-        carView hud = Hud;
-        hud.raceTime.text = time;
-        hud.driftLB.text = dp.ToString();
-        hud.crashCount.text = crashes.ToString();
-        hud.FinishGame();
-        return Find<finish>("finish");
-    }
-
     [Fact]
     public void FinishingOnTheTargetsMeetsThemAll()
     {
