@@ -238,7 +238,7 @@ public static class Scenes
         TutorialView tutorial = view.tutorialPanel.AddComponent<TutorialView>();
         tutorial.gifView = Make("gif", view.tutorialPanel).AddComponent<UITexture>();
         for (int i = 0; i != 3; i++) tutorial.frames.Add(new Texture2D(1, 1));
-        tutorial.frameRate = 100;
+        tutorial.frameRate = 20;
         Make("fps", view.gameObject).AddComponent<UILabel>().gameObject.AddComponent<fpsRead>();
 
         // The touch controls, seen by the UI camera far above the track: one unit a pixel.

@@ -6,6 +6,7 @@ using System.Timers;
 public class Car_Play : MonoBehaviour {
     public GameObject inCarCamera;
     Timer GameTimer;   
+    System.Diagnostics.Stopwatch raceWatch;
     private float intervalCount = 10f;
     int milisec;
     int second;
@@ -30,6 +31,7 @@ public class Car_Play : MonoBehaviour {
     private bool timeUpdate = false;
     private bool finishrace = false;
     private bool onshot = false;
+    private bool started = false;
 
     public carView _carView;
     void crashWaitInvoke()
@@ -73,7 +75,8 @@ public class Car_Play : MonoBehaviour {
             {
                 onshot = true;
                 GameTimer.Stop();
-                _carView.raceTime.text = second.ToString() + ":" + milisec.ToString("00");
+                raceWatch.Stop();
+                lock (raceWatch) _carView.raceTime.text = second.ToString() + ":" + milisec.ToString("00");
                 _carView.FinishGame();
             }
         }
@@ -82,14 +85,16 @@ public class Car_Play : MonoBehaviour {
             if (timeUpdate)
             {
                 timeUpdate = false;
-                _carView.raceTime.text = second.ToString() + ":" + milisec.ToString("00");
+                lock (raceWatch) _carView.raceTime.text = second.ToString() + ":" + milisec.ToString("00");
             }
         }
     }
 
     void trigger_start()
     {
+        started = true;
         GameTimer.Start();
+        raceWatch.Start();
     }
 
     void trigger_finish(GameObject finishObj)
@@ -105,6 +110,7 @@ public class Car_Play : MonoBehaviour {
         GameTimer = new Timer();        
         GameTimer.Elapsed += GameTimer_Elapsed;
         GameTimer.Interval = intervalCount;
+        raceWatch = new System.Diagnostics.Stopwatch();
     }
 
     private void PausePanel_OpenClosePause(bool statu)
@@ -112,10 +118,12 @@ public class Car_Play : MonoBehaviour {
         if (statu)
         {
             GameTimer.Stop();
+            raceWatch.Stop();
         }
-        else
+        else if (started && !finishrace)
         {
             GameTimer.Start();
+            raceWatch.Start();
         }
     }
 
@@ -141,14 +149,13 @@ public class Car_Play : MonoBehaviour {
 
     private void GameTimer_Elapsed(object sender, ElapsedEventArgs e)
     {
-        if (milisec < 99)
+        // The ticks only wake the clock; the time is read from the stopwatch, as a busy system
+        // delivers fewer ticks than every 10 ms.
+        long centiseconds = raceWatch.ElapsedMilliseconds / 10;
+        lock (raceWatch)
         {
-            milisec++;
-        }
-        else
-        {
-            milisec = 0;
-            second++;
+            milisec = (int)(centiseconds % 100);
+            second = (int)(centiseconds / 100);
         }
         timeUpdate = true;
     }

@@ -36,6 +36,8 @@ public class SmoothFollow : MonoBehaviour {
             isStart = true;
             parentRigidbody = target.GetComponent<Rigidbody>();
         }
+        else if (target)
+            parentRigidbody = target.GetComponent<Rigidbody>();
 	}
 
     public void onFinish()

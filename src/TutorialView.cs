@@ -14,7 +14,7 @@ public class TutorialView : MonoBehaviour {
     void OnEnable()
     {
         playTimer = new System.Timers.Timer();
-        playTimer.Interval = frameRate;
+        playTimer.Interval = 1000f / frameRate;
         playTimer.Elapsed += new System.Timers.ElapsedEventHandler(PlayTimer_Elapsed);
         playTimer.Start();
     }

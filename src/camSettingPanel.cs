@@ -42,7 +42,7 @@ public class camSettingPanel : MonoBehaviour {
 
 		// The listener receives the stored index plus one, so the first style arrives as camera 1.
 		if (_changeCamSelect != null)
-						_changeCamSelect (PlayerPrefs.GetInt ("CMSTYL", 1) + 1);
+						_changeCamSelect (PlayerPrefs.GetInt ("CMSTYL", 0) + 1);
 	}
 
 	public void ComboChange (string value)
@@ -55,7 +55,7 @@ public class camSettingPanel : MonoBehaviour {
 			}
 		}
 		if (_changeCamSelect != null)
-			_changeCamSelect (PlayerPrefs.GetInt ("CMSTYL", 1) + 1);
+			_changeCamSelect (PlayerPrefs.GetInt ("CMSTYL", 0) + 1);
 	}
 
 	public void ZoomChange (float value)

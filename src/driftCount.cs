@@ -39,7 +39,7 @@ public class driftCount : MonoBehaviour {
 		dpTimer.Start ();
 	}
 
-	void Disable(){
+	void OnDestroy(){
 		dpTimer.Stop ();
 		dpTimer.Elapsed -= TimerElapse;
 		dpTimer.Dispose ();

@@ -43,6 +43,12 @@ public class driftProbe : MonoBehaviour {
 		driftTimer.Start ();
 	}
 
+	void OnDestroy(){
+		driftTimer.Stop ();
+		driftTimer.Elapsed -= driftTimer_Elapsed;
+		driftTimer.Dispose ();
+	}
+
 	void driftTimer_Elapsed (object sender, ElapsedEventArgs e)
 	{
 		if (enter) {

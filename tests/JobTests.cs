@@ -85,7 +85,6 @@ public class JobTests : Play
     [Fact]
     public void J5_RaceSetUpSpawnsTheCarAndRestoresCameraAndControls()
     {
-        PlayerPrefs.SetInt("CMSTYL", 0);
         PlayerPrefs.SetFloat("zoom", 1f);
         MyPrefab.setControlStyle(1);
         Load("pist_01");
@@ -110,6 +109,12 @@ public class JobTests : Play
         Assert.True(Find<camKit>("CAMKIT").EnSmartCam);
         Assert.Equal((4f, 6.5f), (follow.distance, follow.height));
         Assert.False(settings.panel.activeSelf);
+
+        // A camera whose target is set in the inspector, with onstart left off, follows it too.
+        SmoothFollow inspectorSet = new GameObject("camera2").AddComponent<SmoothFollow>();
+        inspectorSet.target = car.transform;
+        Host.Run(0.1f);
+        Assert.Equal(-30f, inspectorSet.transform.position.z, 2);
     }
 
     [Fact]
@@ -169,16 +174,28 @@ public class JobTests : Play
     public void J7_StartTriggerRunsTheClockCrashesCountAndPauseStopsIt()
     {
         Load("pist_01");
+        pausePanel pause = Find<pausePanel>("pause");
+        pause.open();
+        pause.close();
+        Host.Run(0.1f);
+        Assert.Equal("0:00", Hud.raceTime.text);
+
+        // The clock keeps real time while the timer's ticks are held up on a busy system.
+        var clock = System.Diagnostics.Stopwatch.StartNew();
         Program.Enter(Car, "start");
-        Host.Run(0.3f);
-        Assert.NotEqual("0:00", Hud.raceTime.text);
+        var busy = new System.Threading.ManualResetEventSlim();
+        for (int i = 0; i != 64; i++) System.Threading.ThreadPool.QueueUserWorkItem(_ => busy.Wait());
+        Host.Run(0.6f);
+        busy.Set();
+        Host.Run(0.1f);
+        string[] shown = Hud.raceTime.text.Split(':');
+        Assert.Equal(clock.Elapsed.TotalSeconds, int.Parse(shown[0]) + int.Parse(shown[1]) / 100.0, 0.1);
 
         Car.SendMessage("OnCollisionEnter", new Collision { gameObject = GameObject.Find("probe") });
         Assert.Equal(("1", Color.red), (Hud.crashCount.text, Hud.crashCount.color));
         Host.Run(0.6f);
         Assert.Equal(Color.white, Hud.crashCount.color);
 
-        pausePanel pause = Find<pausePanel>("pause");
         pause.open();
         Host.Run(0.05f);
         string paused = Hud.raceTime.text;
@@ -200,6 +217,7 @@ public class JobTests : Play
     [Fact]
     public void J8_DriftInsideTheZoneEarnsPointsCountsDownAndOpensTheDoor()
     {
+        PlayerPrefs.SetInt("CMSTYL", 1);
         Load("pist_01");
         SmoothFollow follow = Find<SmoothFollow>("mainCamera");
         driftProbe zone = Find<driftProbe>("driftZone");
@@ -241,6 +259,7 @@ public class JobTests : Play
         Host.Run(0.1f);
         Assert.NotNull(GameObject.Find("garage"));
         Assert.False(music);
+        Assert.Null(GameObject.Find("GamePlaySound"));
     }
 
     [Fact]

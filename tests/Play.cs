@@ -16,6 +16,9 @@ public abstract class Play
     {
         // The engine's log (the car writes its wheel speed every step) is left out of the test output.
         Console.SetError(TextWriter.Null);
+        // The frames sleep on a pool thread here, not on the engine's own thread: enough pool threads
+        // from the start let the scripts' timers tick on time in the first tests too.
+        System.Threading.ThreadPool.SetMinThreads(8, 8);
         Scenes.Register();
         Load("pist_01");
         Host.Run(0.5f);

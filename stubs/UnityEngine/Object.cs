@@ -193,6 +193,7 @@ namespace UnityEngine
             foreach (Transform child in transform.children.ToList()) child.gameObject.Destroy();
             destroyed = true;
             Refresh();
+            foreach (var b in components.OfType<Behaviour>().Where(b => b.awake)) b.Send("OnDestroy");
             transform.SetParent(null);
             all.Remove(this);
             foreach (var c in components) c.destroyed = true;
