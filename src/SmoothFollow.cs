@@ -31,13 +31,11 @@ public class SmoothFollow : MonoBehaviour {
     }
 	void Start () {
        
-        if (onstart)
+        if (onstart || target)
         {
             isStart = true;
             parentRigidbody = target.GetComponent<Rigidbody>();
         }
-        else if (target)
-            parentRigidbody = target.GetComponent<Rigidbody>();
 	}
 
     public void onFinish()
