@@ -166,7 +166,6 @@ public class BaseCarV2 : MonoBehaviour
 
     void calcFiziks()
     {
-        float speed = GetComponent<Rigidbody>().velocity.magnitude * 3;
         GetComponent<Rigidbody>().AddRelativeTorque(Vector3.up * (GetSpeed() * GetInputLR()*500));        
       
         acceleration = 0;

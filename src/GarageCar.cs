@@ -33,17 +33,12 @@ public class GarageCar : MonoBehaviour {
         int activeIndex = PlayerPrefs.GetInt(CAR_ID + "XLC", colorIndex);
         GameObject.Find("colors").GetComponent<colorCubeParent>().setPosition(activeIndex);
 
-        byte tempColor = 255;
-	Color32 _color;
-	_color = new Color32(0, 0, 0, 0);
+        Color32 _color = new Color32(0, 0, 0, 0);
         // Car Render Color
-        _color.r = (byte)
-        PlayerPrefs.GetInt(CAR_ID + "R",(int) defaultColor.r);		
-        _color.g = (byte)
-        PlayerPrefs.GetInt(CAR_ID + "G",(int) defaultColor.g);		
-        _color.b = (byte)
-        PlayerPrefs.GetInt(CAR_ID + "B",(int) defaultColor.b);		
-        _color.a = tempColor;
+        _color.r = (byte)PlayerPrefs.GetInt(CAR_ID + "R", defaultColor.r);
+        _color.g = (byte)PlayerPrefs.GetInt(CAR_ID + "G", defaultColor.g);
+        _color.b = (byte)PlayerPrefs.GetInt(CAR_ID + "B", defaultColor.b);
+        _color.a = 255;
         std_body.SetColor("_Color", _color);
 
 

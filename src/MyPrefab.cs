@@ -83,7 +83,7 @@ public class MyPrefab : MonoBehaviour {
         PlayerPrefs.SetString(refcoin, byDes.DESCryp(val));
         
         if (_ChangeCoin != null)
-            _ChangeCoin(System.Convert.ToInt32(val.ToString()));
+            _ChangeCoin(System.Convert.ToInt32(val));
       
     }
 

@@ -50,7 +50,7 @@ public class carView : MonoBehaviour {
 		}
 
 		// Stored so the red flash in blinkCrash can be undone.
-		normCrashColor = (Color32)crashCount.color;
+		normCrashColor = crashCount.color;
 		ReadTargets ();
 	}
 
