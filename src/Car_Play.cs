@@ -8,7 +8,7 @@ public class Car_Play : MonoBehaviour {
     Timer GameTimer;   
     System.Diagnostics.Stopwatch raceWatch;
     private float intervalCount = 10f;
-    int milisec;
+    int centisecond;
     int second;
     private int CrashCount
     {
@@ -76,7 +76,7 @@ public class Car_Play : MonoBehaviour {
                 onshot = true;
                 GameTimer.Stop();
                 raceWatch.Stop();
-                lock (raceWatch) _carView.raceTime.text = second.ToString() + ":" + milisec.ToString("00");
+                lock (raceWatch) _carView.raceTime.text = second.ToString() + ":" + centisecond.ToString("00");
                 _carView.FinishGame();
             }
         }
@@ -85,7 +85,7 @@ public class Car_Play : MonoBehaviour {
             if (timeUpdate)
             {
                 timeUpdate = false;
-                lock (raceWatch) _carView.raceTime.text = second.ToString() + ":" + milisec.ToString("00");
+                lock (raceWatch) _carView.raceTime.text = second.ToString() + ":" + centisecond.ToString("00");
             }
         }
     }
@@ -154,7 +154,7 @@ public class Car_Play : MonoBehaviour {
         long centiseconds = raceWatch.ElapsedMilliseconds / 10;
         lock (raceWatch)
         {
-            milisec = (int)(centiseconds % 100);
+            centisecond = (int)(centiseconds % 100);
             second = (int)(centiseconds / 100);
         }
         timeUpdate = true;

@@ -173,13 +173,13 @@ public class finish : MonoBehaviour {
 	/// Both times must be "min:sec" with integer parts; finishing exactly on the target time
 	/// passes.
 	/// </summary>
-	bool calcTime (string t_, string y_) // t_ is target time, y_ is your time
+	bool calcTime (string targetTime, string yourTime)
 	{
-		string[] x = t_.Split (':');
+		string[] x = targetTime.Split (':');
 		int t_min = System.Convert.ToInt32 (x [0]);
 		int t_sec = System.Convert.ToInt32 (x [1]);
 		
-		x = y_.Split (':');
+		x = yourTime.Split (':');
 		int y_min = System.Convert.ToInt32 (x [0]);
 		int y_sec = System.Convert.ToInt32 (x [1]);
 		
