@@ -3,13 +3,13 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job of shared/JOBS.md, from the class the engine calls.</summary>
+/// <summary>One test a job of the game, from the class the engine calls.</summary>
 public class JobTests : Play
 {
     static float CubeY(int index) { return GameObject.Find("cube" + index).transform.localPosition.y; }
 
     [Fact]
-    public void J1_GarageShowsTheSavedColourPriceAndFigures()
+    public void GarageShowsTheSavedColourPriceAndFigures()
     {
         PlayerPrefs.SetInt("bmwR", 10);
         PlayerPrefs.SetInt("bmwG", 20);
@@ -25,7 +25,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J2_ColourPickPaintsAndSavesTheActiveCarOnlyWhileTheMainPanelShows()
+    public void ColourPickPaintsAndSavesTheActiveCarOnlyWhileTheMainPanelShows()
     {
         Load("menuV2");
         Material body = Find<GarageCar>("bmw").std_body;
@@ -45,7 +45,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J3_CategoryTilesLockByStarsAndAnOpenTileIsChosen()
+    public void CategoryTilesLockByStarsAndAnOpenTileIsChosen()
     {
         MyPrefab.addStars(3);
         Load("menuV2");
@@ -64,7 +64,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J4_ShopListsTheProductsAndAnUnpaidPurchaseAddsNothing()
+    public void ShopListsTheProductsAndAnUnpaidPurchaseAddsNothing()
     {
         Load("menuV2");
         Host.Run(0.1f);
@@ -83,7 +83,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J5_RaceSetUpSpawnsTheCarAndRestoresCameraAndControls()
+    public void RaceSetUpSpawnsTheCarAndRestoresCameraAndControls()
     {
         PlayerPrefs.SetFloat("zoom", 1f);
         MyPrefab.setControlStyle(1);
@@ -118,7 +118,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J6_KeyboardOnDesktopDrivesBrakesSteersAndDrifts()
+    public void KeyboardOnDesktopDrivesBrakesSteersAndDrifts()
     {
         Load("pist_01");
         Application.platform = RuntimePlatform.LinuxPlayer;
@@ -142,7 +142,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J6_TouchPedalsArrowsAndTiltOnAndroidWithWheelSpinAndStiffness()
+    public void TouchPedalsArrowsAndTiltOnAndroidWithWheelSpinAndStiffness()
     {
         Load("pist_01");
         BaseCarV2 car = Car.GetComponent<BaseCarV2>();
@@ -171,7 +171,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J7_StartTriggerRunsTheClockCrashesCountAndPauseStopsIt()
+    public void StartTriggerRunsTheClockCrashesCountAndPauseStopsIt()
     {
         Load("pist_01");
         pausePanel pause = Find<pausePanel>("pause");
@@ -215,7 +215,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J8_DriftInsideTheZoneEarnsPointsCountsDownAndOpensTheDoor()
+    public void DriftInsideTheZoneEarnsPointsCountsDownAndOpensTheDoor()
     {
         PlayerPrefs.SetInt("CMSTYL", 1);
         Load("pist_01");
@@ -237,7 +237,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J9_FinishScreenAwardsStarsAndCoinsAndItsButtonsLoadScenes()
+    public void FinishScreenAwardsStarsAndCoinsAndItsButtonsLoadScenes()
     {
         finish end = Finish("30:00", 1600, 0);
         Assert.Equal(("65:00", "1500", "5"), (end.target_time.text, end.target_dp.text, end.target_crash.text));
@@ -263,7 +263,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J10_LoadingClosesTheListedPanelsAndLoadsByIndexAndName()
+    public void LoadingClosesTheListedPanelsAndLoadsByIndexAndName()
     {
         Load("menuV2");
         LoadingScript loading = Find<LoadingScript>("Panel_Loading");
@@ -279,7 +279,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J11_SavedDataRoundTripsEncrypted()
+    public void SavedDataRoundTripsEncrypted()
     {
         MyPrefab.addCoin(100);
         Assert.Null(PlayerPrefs.GetString("para", null));
@@ -301,7 +301,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J12_AWheelOffTheGroundShowsTheRestartButtonUntilAllAreDown()
+    public void AWheelOffTheGroundShowsTheRestartButtonUntilAllAreDown()
     {
         Load("pist_01");
         WheelCollider wheel = Car.GetComponent<BaseCarV2>().FL._wheelCollider;
@@ -314,7 +314,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J13_EngineSoundGetsRpmFromWheelsAndNothingWithSoundEffectsOff()
+    public void EngineSoundGetsRpmFromWheelsAndNothingWithSoundEffectsOff()
     {
         Fabric.SoundPack.Engine.latest.Clear();
         Load("pist_01");
@@ -332,7 +332,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J14_TutorialOpensOnTheFirstLevelCyclesItsFramesAndCloses()
+    public void TutorialOpensOnTheFirstLevelCyclesItsFramesAndCloses()
     {
         Load("pist_01");
         TutorialView tutorial = Find<TutorialView>("tutorial");
@@ -352,7 +352,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J15_SmallParts()
+    public void SmallParts()
     {
         Load("menuV2");
         Assert.Contains("OpenURL market://details?id=", Output(() => GameObject.Find("feedback").SendMessage("OnClick")));
